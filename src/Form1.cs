@@ -689,7 +689,7 @@ namespace RailSim_Package_Manager
 			this.finishedInfo2.Name = "finishedInfo2";
 			this.finishedInfo2.Size = new System.Drawing.Size(488, 23);
 			this.finishedInfo2.TabIndex = 22;
-			this.finishedInfo2.Text = "has been succesfully installed!";
+			this.finishedInfo2.Text = "";
 			this.finishedInfo2.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
 			// finishedInfo1
@@ -698,7 +698,7 @@ namespace RailSim_Package_Manager
 			this.finishedInfo1.Name = "finishedInfo1";
 			this.finishedInfo1.Size = new System.Drawing.Size(488, 23);
 			this.finishedInfo1.TabIndex = 21;
-			this.finishedInfo1.Text = "Package Name";
+			this.finishedInfo1.Text = "";
 			this.finishedInfo1.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
 			// button1
