@@ -2595,7 +2595,7 @@ namespace RailSim_Package_Manager
 			int last = 0;
 			for (int cutter = 0; cutter < path.Length; cutter++)
 			{
-				if (path[cutter].CompareTo('\\') == 0)
+				if (path[cutter].CompareTo('\\') == 0 || path[cutter] == Path.DirectorySeparatorChar)
 				{
 					lineParse = addXMLLine(lineParse, path.Substring(last,cutter - last));
 					last = cutter + 1;
@@ -3506,7 +3506,7 @@ namespace RailSim_Package_Manager
 			int last = 0;
 			for (int cutter = 0; cutter < path.Length; cutter++)
 			{
-				if (path[cutter].CompareTo('\\') == 0)
+				if (path[cutter].CompareTo('\\') == 0 || path[cutter] == Path.DirectorySeparatorChar)
 				{
 					lineParse = addElement(lineParse, path.Substring(last,cutter - last));
 					last = cutter + 1;
