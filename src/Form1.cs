@@ -2119,9 +2119,9 @@ namespace RailSim_Package_Manager
 					{
 						packageIDs = addToXML(firstFile, installDestination, firstFileClass, "\t\t<cRouteProperties d:id=\"", "\\Content\\Routes.xml", false);
 					}
-					else if (isInsideInstallFolder(installDestination, installDestination + firstFile.Name.Substring(0,firstFile.Name.Length - 16) + "Routes.xml"))
+					else
 					{
-						createNewXML(firstFile, installDestination, firstFileClass, firstFile.Name.Substring(0,firstFile.Name.Length - 16) + "Routes.xml", false);
+						packageIDs = createNewXML(firstFile, installDestination, firstFileClass, "\\Content\\Routes.xml", false);
 					}
 					isRoute = true;
 				}
