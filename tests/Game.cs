@@ -191,13 +191,20 @@ namespace PackageManager.Tests
 			return Get<Control>(form, label).Text;
 		}
 
-		// Install through the wizard: Install, the package typed in, the folder from the registry, Install, Next.
-		public static Form1 InstallThroughWizard(string package)
+		// The wizard up to its folder page: Install, then the package typed in.
+		public static Form1 ChooseFolderPage(string package)
 		{
 			Form1 form = Open();
 			Click(form, "nextIntro");
 			Get<TextBox>(form, "sourceLabelChooseFile").Text = package;
 			Click(form, "nextIChoosePackage");
+			return form;
+		}
+
+		// Install through the wizard: up to the folder page, the folder from the registry, Install, Next.
+		public static Form1 InstallThroughWizard(string package)
+		{
+			Form1 form = ChooseFolderPage(package);
 			Click(form, "nextIChooseDirectory");
 			Click(form, "install");
 			Click(form, "nextiInstallation");

@@ -31,10 +31,7 @@ namespace PackageManager.Tests
 		{
 			using (Game game = new Game(false))
 			{
-				Form1 form = Game.Open();
-				Game.Click(form, "nextIntro");
-				Game.Get<TextBox>(form, "sourceLabelChooseFile").Text = game.Package("a");
-				Game.Click(form, "nextIChoosePackage");
+				Form1 form = Game.ChooseFolderPage(game.Package("a"));
 				TextBox folder = Game.Get<TextBox>(form, "installDirectoryLabelInstall");
 				folder.Text = game.Folder + "/missing";
 				Assert.Equal("The folder below does not exist on your system", Game.Text(form, "informationLabeliChooseDirectory"));
@@ -52,10 +49,7 @@ namespace PackageManager.Tests
 			{
 				string package = game.Package("a");
 				Game.InstallThroughWizard(package).Close();
-				Form1 form = Game.Open();
-				Game.Click(form, "nextIntro");
-				Game.Get<TextBox>(form, "sourceLabelChooseFile").Text = package;
-				Game.Click(form, "nextIChoosePackage");
+				Form1 form = Game.ChooseFolderPage(package);
 				Game.Click(form, "nextIChooseDirectory");
 				Assert.Equal("THIS PACKAGE IS ALREADY INSTALLED. PLEASE UNINSTALL IT FIRST", Game.Text(form, "CurrentInstallingFile"));
 				Assert.False(Game.Get<Button>(form, "install").Enabled);
