@@ -3306,7 +3306,10 @@ namespace RailSim_Package_Manager
 
 		private void chooseUPackageEnter(Object o, KeyPressEventArgs e)
 		{
-			uninstallPackagesListBox.SetSelected(uninstallPackagesListBox.SelectedIndex, uninstallPackagesListBox.GetItemChecked(uninstallPackagesListBox.SelectedIndex));
+			if (uninstallPackagesListBox.SelectedIndex != -1)
+			{
+				uninstallPackagesListBox.SetSelected(uninstallPackagesListBox.SelectedIndex, uninstallPackagesListBox.GetItemChecked(uninstallPackagesListBox.SelectedIndex));
+			}
 
 		}
 

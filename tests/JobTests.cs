@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using RailSim_Package_Manager;
 using Xunit;
@@ -93,6 +94,9 @@ namespace PackageManager.Tests
 				game.Run("-Silent", game.Package("a"));
 				Form1 form = Game.Open("-Uninstall");
 				Assert.True(Game.Get<Panel>(form, "UninstallBrowsePackagesPanel").Visible);
+				CheckedListBox list = Game.Get<CheckedListBox>(form, "uninstallPackagesListBox");
+				Assert.Equal(-1, list.SelectedIndex);
+				typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new KeyPressEventArgs('a') });
 				Game.UninstallFromList(form, "a.inf");
 				AssertUninstalled(game);
 			}
