@@ -3386,7 +3386,14 @@ namespace RailSim_Package_Manager
 				}
 				else if (firstFile.Name.Length > 10 && firstFile.Name.Substring(firstFile.Name.Length - 9, 9) == "Route.xml")
 				{
-					packageIDs = silentAddToXML(firstFile, installDestination, firstFileClass, "\t\t<cRouteProperties d:id=\"", "\\Content\\Routes.xml", false);
+					if (File.Exists(installDestination + "\\Content\\Routes.xml"))
+					{
+						packageIDs = silentAddToXML(firstFile, installDestination, firstFileClass, "\t\t<cRouteProperties d:id=\"", "\\Content\\Routes.xml", false);
+					}
+					else
+					{
+						packageIDs = silentCreateNewXML(firstFile, installDestination, firstFileClass, "\\Content\\Routes.xml", false);
+					}
 					isRoute = true;
 				}
 			}

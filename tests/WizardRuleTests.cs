@@ -68,13 +68,23 @@ namespace PackageManager.Tests
 		}
 
 		[Fact]
-		public void InstallIntoAGameWithoutRoutesXml_WritesANewOne()
+		public void InstallIntoAGameWithoutRoutesXml_WritesANewOne_ThroughTheWizardAndSilently()
 		{
-			using (Game game = new Game(false))
+			foreach (bool silent in new[] { false, true })
 			{
-				File.Delete(game.Folder + "/Content/Routes.xml");
-				Game.InstallThroughWizard(game.Package("a"));
-				Assert.Equal(new[] { Game.BaseRoute + " package", Game.NewRoute + " package" }, Game.Ids(game.Folder + "/Content/Routes.xml"));
+				using (Game game = new Game(false))
+				{
+					File.Delete(game.Folder + "/Content/Routes.xml");
+					if (silent)
+					{
+						game.Run("-Silent", game.Package("a"));
+					}
+					else
+					{
+						Game.InstallThroughWizard(game.Package("a"));
+					}
+					Assert.Equal(new[] { Game.BaseRoute + " package", Game.NewRoute + " package" }, Game.Ids(game.Folder + "/Content/Routes.xml"));
+				}
 			}
 		}
 	}
