@@ -2226,6 +2226,7 @@ namespace RailSim_Package_Manager
 				installationProgressBar.PerformStep();
 				Application.DoEvents();
 			}
+			s.Close();
 			Console.WriteLine(isRoute);
 			installationProgressBar.Value = installationProgressBar.Maximum;
 			Console.WriteLine("FINISHED UNZIPPING");
@@ -3490,6 +3491,7 @@ namespace RailSim_Package_Manager
 				}
 				Application.DoEvents();
 			}
+			s.Close();
 			Console.WriteLine(isRoute);
 			Console.WriteLine("FINISHED UNZIPPING");
 			Console.WriteLine(fileCounter + " files");
