@@ -1465,13 +1465,13 @@ namespace RailSim_Package_Manager
 			uninstallDirectoryLabelInstall.Text = installDirectoryLabelInstall.Text;
 			InstallChoosePackagePanel.Visible = true;
 			InstallChoosePackagePanel.Enabled = true;
-			if (nextUChooseDirectory.Enabled)
+			if (nextIChoosePackage.Enabled)
 			{
-				this.nextUChooseDirectory.Focus();
+				this.nextIChoosePackage.Focus();
 			}
 			else
 			{
-				this.uninstallDirectoryLabelInstall.Focus();
+				this.sourceLabelChooseFile.Focus();
 			}
 		}
 
