@@ -3118,8 +3118,8 @@ namespace RailSim_Package_Manager
 					removeXML(idsToRemove, uninstallDirectoryLabelInstall.Text + "\\Content\\Routes.xml", "\t\t<cRouteProperties d:id=\"", true);
 				}
 				uninstallProgressBar.Value = uninstallProgressBar.Maximum;
-				uninstallInformation.Close();
 			}
+			uninstallInformation.Close();
 			return 0;
 		}
 
