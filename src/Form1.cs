@@ -3125,7 +3125,7 @@ namespace RailSim_Package_Manager
 
 		private void delete(DirectoryInfo dir)
 		{
-			if (dir.FullName.CompareTo(uninstallDirectoryLabelInstall.Parent.Text) != 0)
+			if (dir.FullName.CompareTo(uninstallDirectoryLabelInstall.Text) != 0)
 			{
 				FileInfo[] fileList = dir.GetFiles();
 				DirectoryInfo[] subDirectoryList = dir.GetDirectories();
