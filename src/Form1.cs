@@ -3212,7 +3212,7 @@ namespace RailSim_Package_Manager
 					updatedIDLocation = addID(updatedIDLocation, revisedIDLocation[i]);
 				}
 			}
-			if (updatedIDLocation.Length > 0)
+			if (updatedIDLocation.Length > 0 || (route && revisedIDLocation.Length > 0))
 			{
 				StreamWriter updatedRouteFile = new StreamWriter(uninstallDirectory);
 				updatedRouteFile.WriteLine(installationLines[0]);
