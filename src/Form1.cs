@@ -1229,7 +1229,6 @@ namespace RailSim_Package_Manager
 				findRailSim();
 
 				sourceLabelChooseFile.Text = inputArgs[0];
-				installDirectoryLabelInstall.Text = installDirectoryLabelInstall.Text;
 				confirmInstallationFile.Text = processAmpersands(getFileName(sourceLabelChooseFile.Text));
 				confirmInstallationDirectory.Text = processAmpersands(installDirectoryLabelInstall.Text);
 
@@ -1252,7 +1251,6 @@ namespace RailSim_Package_Manager
 				
 				findRailSim();
 				findPackages();
-				installDirectoryLabelInstall.Text = installDirectoryLabelInstall.Text;
 				UninstallBrowsePackagesPanel.Visible = true;
 				UninstallBrowsePackagesPanel.Enabled = true;
 				nextUBrowsePackages.Enabled = false;
