@@ -2066,7 +2066,7 @@ namespace RailSim_Package_Manager
 			{
 				Directory.CreateDirectory(installDestination + PACKAGE_UNINSTALL_INFORMATION_FOLDER_EXTENSION);
 			}
-			StreamWriter uninstallInfo = new StreamWriter(installDestination + "\\PackageUninstallInfo\\" + uninstallInfoFileName, false, System.Text.Encoding.Unicode);
+			StreamWriter uninstallInfo = new StreamWriter(installDestination + PACKAGE_UNINSTALL_INFORMATION_FOLDER_EXTENSION + "\\" + uninstallInfoFileName, false, System.Text.Encoding.Unicode);
 			bool isRoute = false;
 		    ICSharpCode.SharpZipLib.Zip.ZipInputStream firstFileClass = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(File.OpenRead(zipFileName.FullName));
 			int zipFileLength = 0;
@@ -3343,7 +3343,7 @@ namespace RailSim_Package_Manager
 			{
 				Directory.CreateDirectory(installDestination + PACKAGE_UNINSTALL_INFORMATION_FOLDER_EXTENSION);
 			}
-			StreamWriter uninstallInfo = new StreamWriter(installDestination + "\\PackageUninstallInfo\\" + uninstallInfoFileName, false, System.Text.Encoding.Unicode);
+			StreamWriter uninstallInfo = new StreamWriter(installDestination + PACKAGE_UNINSTALL_INFORMATION_FOLDER_EXTENSION + "\\" + uninstallInfoFileName, false, System.Text.Encoding.Unicode);
 			bool isRoute = false;
 		    ICSharpCode.SharpZipLib.Zip.ZipInputStream firstFileClass = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(File.OpenRead(zipFileName.FullName));
 			int zipFileLength = 0;
