@@ -2322,21 +2322,21 @@ namespace RailSim_Package_Manager
 			}
 			Console.WriteLine(installDestination + fileDetails);
 			StreamWriter udpatedRouteFile = new StreamWriter(installDestination + fileDetails);
-			int testCounter = 0;
-			byte[] unitTestData = new byte[40];
+			int bytesRead = 0;
+			byte[] recordData = new byte[40];
 			byte[] idLength     = new byte[2];
 
-			testCounter = zipFile.Read(idLength,0,idLength.Length);
+			bytesRead = zipFile.Read(idLength,0,idLength.Length);
 			try
 			{
-				if (testCounter > 0)
+				if (bytesRead > 0)
 				{
 					int idNo = idLength[0];
 					packageIDs = new string[idNo];
 					for (int i = 0; i < idNo; i++)
 					{
 						byte[] idBytes = new byte[37];
-						testCounter = zipFile.Read(idBytes, 0, idBytes.Length);
+						bytesRead = zipFile.Read(idBytes, 0, idBytes.Length);
 						char[] idChars = new char[idBytes.Length - 1];
 						for(int j = 0; j < idChars.Length; j++)
 						{
@@ -2363,25 +2363,25 @@ namespace RailSim_Package_Manager
 							udpatedRouteFile.WriteLine(installationLines[j]);
 						}
 					}
-					while ((testCounter = zipFile.Read(unitTestData, 0, unitTestData.Length)) > 0)
+					while ((bytesRead = zipFile.Read(recordData, 0, recordData.Length)) > 0)
 					{
 						Application.DoEvents();
-						if (testCounter < 40)
+						if (bytesRead < 40)
 						{
-							for (int j = testCounter; j < unitTestData.Length - 1;	 j++)
+							for (int j = bytesRead; j < recordData.Length - 1;	 j++)
 							{
-								unitTestData[j] = 32;
+								recordData[j] = 32;
 							}
-							unitTestData[unitTestData.Length - 1] = 10;
+							recordData[recordData.Length - 1] = 10;
 						}
-						char[] unitTestChars = new char[unitTestData.Length];
-						for(int i = 0; i < unitTestData.Length; i++)
+						char[] recordChars = new char[recordData.Length];
+						for(int i = 0; i < recordData.Length; i++)
 						{
-							unitTestChars[i] = (char)unitTestData[i];
-							Console.Write(unitTestChars[i]);
+							recordChars[i] = (char)recordData[i];
+							Console.Write(recordChars[i]);
 						}
 						Console.WriteLine();
-						udpatedRouteFile.Write(unitTestChars);
+						udpatedRouteFile.Write(recordChars);
 					}
 					udpatedRouteFile.WriteLine(installationLines[installationLines.Length - 2]);
 					udpatedRouteFile.WriteLine(installationLines[installationLines.Length - 1]);
@@ -2439,20 +2439,20 @@ namespace RailSim_Package_Manager
 				Directory.CreateDirectory(newDirectory.DirectoryName);
 			}
 			StreamWriter newRouteXML = new StreamWriter(installDestination + fileDetails);
-			int testCounter = 0;
-			byte[] unitTestData = new byte[40];
+			int bytesRead = 0;
+			byte[] recordData = new byte[40];
 			byte[] idLength = new byte[2];
-			testCounter = zipFile.Read(idLength,0,idLength.Length);
+			bytesRead = zipFile.Read(idLength,0,idLength.Length);
 			try
 			{
-				if (testCounter > 0)
+				if (bytesRead > 0)
 				{
 					int idNo = idLength[0];
 					packageIDs = new string[idNo];
 					for (int i = 0; i < idNo; i++)
 					{
 						byte[] idBytes = new byte[37];
-						testCounter = zipFile.Read(idBytes, 0, idBytes.Length);
+						bytesRead = zipFile.Read(idBytes, 0, idBytes.Length);
 						char[] idChars = new char[idBytes.Length - 1];
 						for(int j = 0; j < idChars.Length; j++)
 						{
@@ -2464,25 +2464,25 @@ namespace RailSim_Package_Manager
 					newRouteXML.WriteLine("<?xml version=\"1.0\" encoding=\"utf-8\"?>");
 					newRouteXML.WriteLine("<cRecordSet xmlns:d=\"http://www.kuju.com/TnT/2003/Delta\" d:version=\"1.0\" d:id=\"356721456\">");
 					newRouteXML.WriteLine("\t<Record>");
-					while ((testCounter = zipFile.Read(unitTestData, 0, unitTestData.Length)) > 0)
+					while ((bytesRead = zipFile.Read(recordData, 0, recordData.Length)) > 0)
 					{
 						Application.DoEvents();
-						if (testCounter < 40)
+						if (bytesRead < 40)
 						{
-							for (int j = testCounter; j < unitTestData.Length - 1;	 j++)
+							for (int j = bytesRead; j < recordData.Length - 1;	 j++)
 							{
-								unitTestData[j] = 32;
+								recordData[j] = 32;
 							}
-							unitTestData[unitTestData.Length - 1] = 10;
+							recordData[recordData.Length - 1] = 10;
 						}
-						char[] unitTestChars = new char[unitTestData.Length];
-						for(int i = 0; i < unitTestData.Length; i++)
+						char[] recordChars = new char[recordData.Length];
+						for(int i = 0; i < recordData.Length; i++)
 						{
-							unitTestChars[i] = (char)unitTestData[i];
-							Console.Write(unitTestChars[i]);
+							recordChars[i] = (char)recordData[i];
+							Console.Write(recordChars[i]);
 						}
 						Console.WriteLine();
-						newRouteXML.Write(unitTestChars);
+						newRouteXML.Write(recordChars);
 					}
 					newRouteXML.WriteLine("\t</Record>");
 					newRouteXML.WriteLine("</cRecordSet>");
@@ -3614,21 +3614,21 @@ namespace RailSim_Package_Manager
 			}
 			Console.WriteLine(installDestination + fileDetails);
 			StreamWriter udpatedRouteFile = new StreamWriter(installDestination + fileDetails);
-			int testCounter = 0;
-			byte[] unitTestData = new byte[40];
+			int bytesRead = 0;
+			byte[] recordData = new byte[40];
 			byte[] idLength     = new byte[2];
 
-			testCounter = zipFile.Read(idLength,0,idLength.Length);
+			bytesRead = zipFile.Read(idLength,0,idLength.Length);
 			try
 			{
-				if (testCounter > 0)
+				if (bytesRead > 0)
 				{
 					int idNo = idLength[0];
 					packageIDs = new string[idNo];
 					for (int i = 0; i < idNo; i++)
 					{
 						byte[] idBytes = new byte[37];
-						testCounter = zipFile.Read(idBytes, 0, idBytes.Length);
+						bytesRead = zipFile.Read(idBytes, 0, idBytes.Length);
 						char[] idChars = new char[idBytes.Length - 1];
 						for(int j = 0; j < idChars.Length; j++)
 						{
@@ -3655,25 +3655,25 @@ namespace RailSim_Package_Manager
 							udpatedRouteFile.WriteLine(installationLines[j]);
 						}
 					}
-					while ((testCounter = zipFile.Read(unitTestData, 0, unitTestData.Length)) > 0)
+					while ((bytesRead = zipFile.Read(recordData, 0, recordData.Length)) > 0)
 					{
 						Application.DoEvents();
-						if (testCounter < 40)
+						if (bytesRead < 40)
 						{
-							for (int j = testCounter; j < unitTestData.Length - 1;	 j++)
+							for (int j = bytesRead; j < recordData.Length - 1;	 j++)
 							{
-								unitTestData[j] = 32;
+								recordData[j] = 32;
 							}
-							unitTestData[unitTestData.Length - 1] = 10;
+							recordData[recordData.Length - 1] = 10;
 						}
-						char[] unitTestChars = new char[unitTestData.Length];
-						for(int i = 0; i < unitTestData.Length; i++)
+						char[] recordChars = new char[recordData.Length];
+						for(int i = 0; i < recordData.Length; i++)
 						{
-							unitTestChars[i] = (char)unitTestData[i];
-							Console.Write(unitTestChars[i]);
+							recordChars[i] = (char)recordData[i];
+							Console.Write(recordChars[i]);
 						}
 						Console.WriteLine();
-						udpatedRouteFile.Write(unitTestChars);
+						udpatedRouteFile.Write(recordChars);
 					}
 					udpatedRouteFile.WriteLine(installationLines[installationLines.Length - 2]);
 					udpatedRouteFile.WriteLine(installationLines[installationLines.Length - 1]);
@@ -3727,20 +3727,20 @@ namespace RailSim_Package_Manager
 				Directory.CreateDirectory(newDirectory.DirectoryName);
 			}
 			StreamWriter newRouteXML = new StreamWriter(installDestination + fileDetails);
-			int testCounter = 0;
-			byte[] unitTestData = new byte[40];
+			int bytesRead = 0;
+			byte[] recordData = new byte[40];
 			byte[] idLength = new byte[2];
-			testCounter = zipFile.Read(idLength,0,idLength.Length);
+			bytesRead = zipFile.Read(idLength,0,idLength.Length);
 			try
 			{
-				if (testCounter > 0)
+				if (bytesRead > 0)
 				{
 					int idNo = idLength[0];
 					packageIDs = new string[idNo];
 					for (int i = 0; i < idNo; i++)
 					{
 						byte[] idBytes = new byte[37];
-						testCounter = zipFile.Read(idBytes, 0, idBytes.Length);
+						bytesRead = zipFile.Read(idBytes, 0, idBytes.Length);
 						char[] idChars = new char[idBytes.Length - 1];
 						for(int j = 0; j < idChars.Length; j++)
 						{
@@ -3752,25 +3752,25 @@ namespace RailSim_Package_Manager
 					newRouteXML.WriteLine("<?xml version=\"1.0\" encoding=\"utf-8\"?>");
 					newRouteXML.WriteLine("<cRecordSet xmlns:d=\"http://www.kuju.com/TnT/2003/Delta\" d:version=\"1.0\" d:id=\"356721456\">");
 					newRouteXML.WriteLine("\t<Record>");
-					while ((testCounter = zipFile.Read(unitTestData, 0, unitTestData.Length)) > 0)
+					while ((bytesRead = zipFile.Read(recordData, 0, recordData.Length)) > 0)
 					{
 						Application.DoEvents();
-						if (testCounter < 40)
+						if (bytesRead < 40)
 						{
-							for (int j = testCounter; j < unitTestData.Length - 1;	 j++)
+							for (int j = bytesRead; j < recordData.Length - 1;	 j++)
 							{
-								unitTestData[j] = 32;
+								recordData[j] = 32;
 							}
-							unitTestData[unitTestData.Length - 1] = 10;
+							recordData[recordData.Length - 1] = 10;
 						}
-						char[] unitTestChars = new char[unitTestData.Length];
-						for(int i = 0; i < unitTestData.Length; i++)
+						char[] recordChars = new char[recordData.Length];
+						for(int i = 0; i < recordData.Length; i++)
 						{
-							unitTestChars[i] = (char)unitTestData[i];
-							Console.Write(unitTestChars[i]);
+							recordChars[i] = (char)recordData[i];
+							Console.Write(recordChars[i]);
 						}
 						Console.WriteLine();
-						newRouteXML.Write(unitTestChars);
+						newRouteXML.Write(recordChars);
 					}
 					newRouteXML.WriteLine("\t</Record>");
 					newRouteXML.WriteLine("</cRecordSet>");
