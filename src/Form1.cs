@@ -2366,7 +2366,7 @@ namespace RailSim_Package_Manager
 					while ((bytesRead = zipFile.Read(recordData, 0, recordData.Length)) > 0)
 					{
 						Application.DoEvents();
-						if (bytesRead < 40)
+						if (bytesRead < recordData.Length)
 						{
 							for (int j = bytesRead; j < recordData.Length - 1;	 j++)
 							{
@@ -2467,7 +2467,7 @@ namespace RailSim_Package_Manager
 					while ((bytesRead = zipFile.Read(recordData, 0, recordData.Length)) > 0)
 					{
 						Application.DoEvents();
-						if (bytesRead < 40)
+						if (bytesRead < recordData.Length)
 						{
 							for (int j = bytesRead; j < recordData.Length - 1;	 j++)
 							{
@@ -3658,7 +3658,7 @@ namespace RailSim_Package_Manager
 					while ((bytesRead = zipFile.Read(recordData, 0, recordData.Length)) > 0)
 					{
 						Application.DoEvents();
-						if (bytesRead < 40)
+						if (bytesRead < recordData.Length)
 						{
 							for (int j = bytesRead; j < recordData.Length - 1;	 j++)
 							{
@@ -3755,7 +3755,7 @@ namespace RailSim_Package_Manager
 					while ((bytesRead = zipFile.Read(recordData, 0, recordData.Length)) > 0)
 					{
 						Application.DoEvents();
-						if (bytesRead < 40)
+						if (bytesRead < recordData.Length)
 						{
 							for (int j = bytesRead; j < recordData.Length - 1;	 j++)
 							{
